@@ -1,0 +1,7 @@
+namespace Velvobex.Workflow.ServiceModel.Domain.Workflow.Queries
+{
+    public class GetWorkflowById
+    {
+        public string WorkflowId { get; set; }
+    }
+}

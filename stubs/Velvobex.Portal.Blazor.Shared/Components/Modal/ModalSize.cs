@@ -1,0 +1,9 @@
+// Stand-in for the portal's dialog sizes.
+namespace Velvobex.Portal.Blazor.Shared.Components.Modal
+{
+    public enum ModalSize
+    {
+        Auto,
+        FullscreenSmDown
+    }
+}
