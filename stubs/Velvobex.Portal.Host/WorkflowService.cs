@@ -53,6 +53,9 @@ namespace Velvobex.Portal.Host
                 };
                 return Results.Ok(request);
             });
+
+            api.MapPost("DeleteWorkflow", (DeleteWorkflow request, ConcurrentDictionary<string, WorkflowModel> workflows) =>
+                workflows.TryRemove(request.WorkflowId, out _) ? Results.Ok(request) : Results.NotFound());
         }
     }
 }

@@ -32,8 +32,8 @@ namespace Velvobex.Workflow.Tests
         private Task Save(string id, string name) =>
             client.PostAsync<CreateUpdateWorkflow>(new CreateUpdateWorkflow { Id = id, Name = name });
 
-        private async Task<string[]> Stored() =>
-            (await client.GetAsync<QueryResponse<WorkflowModel>>(new GetWorkflows { OrderBy = "Name", Take = 50 }, null)).Results.Select(w => w.Name).ToArray();
+        private async Task<WorkflowModel[]> Stored() =>
+            (await client.GetAsync<QueryResponse<WorkflowModel>>(new GetWorkflows { Take = 50 }, null)).Results.ToArray();
 
         private static string[] Rows(IRenderedComponent<WorkflowsModal> cut) =>
             cut.FindAll("tbody td:nth-child(2)").Select(td => td.TextContent).ToArray();
@@ -84,7 +84,7 @@ namespace Velvobex.Workflow.Tests
 
             cut.Find("input").Change("Renamed");
             await cut.Find("button.btn-success").ClickAsync(new MouseEventArgs());
-            Assert.Equal(new[] { "Renamed" }, await Stored());
+            Assert.Equal("Renamed", (await Stored()).Single().Name);
         }
 
         [Fact]
@@ -95,8 +95,7 @@ namespace Velvobex.Workflow.Tests
 
             await cut.Find("button.btn-success").ClickAsync(new MouseEventArgs());
             cut.Find("button.btn-primary").Click();
-            var stored = await client.GetAsync<QueryResponse<WorkflowModel>>(new GetWorkflows { Take = 50 }, null);
-            Assert.True(Guid.TryParse(stored.Results.Single().Id, out _));
+            Assert.True(Guid.TryParse((await Stored()).Single().Id, out _));
             Assert.Equal(new[] { "/Settings/Workflows" }, Visited());
         }
 
@@ -109,6 +108,20 @@ namespace Velvobex.Workflow.Tests
 
             cut.WaitForAssertion(() => Assert.Equal("A workflow needs a name.", cut.Find(".validation-errors").TextContent.Trim()));
             Assert.Empty(await Stored());
+        }
+
+        [Fact]
+        public async Task DeleteRemovesOnlyThatWorkflow()
+        {
+            await Save("1", "Alpha");
+            await Save("2", "Beta");
+            var cut = Render<WorkflowsModal>();
+            cut.WaitForElement(".dropdown-toggle").Click();
+            cut.FindAll(".dropdown-item")[1].Click();
+
+            cut.WaitForAssertion(() => Assert.Equal(new[] { "Beta" }, Rows(cut)));
+            Assert.Equal("Beta", (await Stored()).Single().Name);
+            Assert.Empty(Visited());
         }
     }
 }

@@ -15,6 +15,7 @@ using Velvobex.Portal.Blazor.Shared.Components.Modal.Command;
 using Velvobex.Portal.Blazor.Shared.Components.Notification.Interfaces;
 using Velvobex.Portal.Blazor.Shared.Extensions;
 using Velvobex.Portal.ServiceModel.Attributes;
+using Velvobex.Workflow.ServiceModel.Domain.Workflow.Commands;
 using Velvobex.Workflow.ServiceModel.Domain.Workflow.Models;
 using Velvobex.Workflow.ServiceModel.Domain.Workflow.Queries;
 using Microsoft.Extensions.Localization;
@@ -242,6 +243,9 @@ namespace Velvobex.Workflow.Blazor.Modals.Administration.Workflow
 
         async Task OnDelete(WorkflowModel model)
         {
+            await Client.PostAsync<DeleteWorkflow>(new DeleteWorkflow() {WorkflowId = model.Id});
+            NotificationService.ShowSuccess(T["WorkflowDeletedMessage|Workflow deleted"]);
+            await queryGrid.Refresh();
         }
     }
 }
