@@ -5,6 +5,7 @@ using System.Collections.Concurrent;
 using System.Net.Http;
 using Microsoft.AspNetCore.Authentication;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Hosting;
 using Microsoft.Extensions.DependencyInjection;
 using Velvobex.Portal.Blazor.Shared.Extensions;
 using Velvobex.Portal.Host;
@@ -12,6 +13,7 @@ using Velvobex.Portal.Host.Components;
 using Velvobex.Workflow.ServiceModel.Domain.Workflow.Models;
 
 var builder = WebApplication.CreateBuilder(args);
+builder.WebHost.UseStaticWebAssets();
 builder.Services.AddRazorComponents().AddInteractiveServerComponents();
 builder.Services.AddAuthentication(PortalAuthenticationHandler.SchemeName)
     .AddScheme<AuthenticationSchemeOptions, PortalAuthenticationHandler>(PortalAuthenticationHandler.SchemeName, null);
