@@ -1,5 +1,4 @@
-// Stand-in for the portal host: serves the module's pages, signs in the configured user, and
-// answers the module's workflow service from memory.
+// Stand-in for the portal host: the module's pages, a configured user, the workflow service.
 using System;
 using System.Collections.Concurrent;
 using System.Net.Http;

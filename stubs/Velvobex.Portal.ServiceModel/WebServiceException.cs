@@ -1,5 +1,4 @@
-// Stand-in for ServiceStack's WebServiceException (ServiceStack.Client is not served here):
-// a failed service call with its status code and the service's field errors.
+// Stand-in for ServiceStack's WebServiceException: a failed call's status code and field errors.
 using System;
 using System.Collections.Generic;
 

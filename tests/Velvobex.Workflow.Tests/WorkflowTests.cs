@@ -50,9 +50,9 @@ namespace Velvobex.Workflow.Tests
             var cut = Render<WorkflowsModal>();
             cut.WaitForAssertion(() => Assert.Equal(new[] { "alpha", "Beta", "Gamma" }, Rows(cut)));
 
-            cut.Find("input[type=search]").Input("ET");
+            await cut.InvokeAsync(() => cut.Find("input[type=search]").Input("ET"));
             cut.WaitForAssertion(() => Assert.Equal(new[] { "Beta" }, Rows(cut)));
-            cut.Find("input[type=search]").Input("none");
+            await cut.InvokeAsync(() => cut.Find("input[type=search]").Input("none"));
             cut.WaitForAssertion(() => Assert.Equal("No Data Found", cut.Find("tbody").TextContent));
         }
 
@@ -61,15 +61,18 @@ namespace Velvobex.Workflow.Tests
         {
             await Save("7", "Alpha");
             var cut = Render<WorkflowsModal>();
-            var row = cut.WaitForElement("tbody td:nth-child(2)");
-
-            cut.FindAll("button.btn-primary")[0].Click();
-            cut.FindAll("button.btn-primary")[1].Click();
-            row.Click();
-            cut.Find(".dropdown-toggle").Click();
-            cut.Find(".dropdown-item").Click();
-            cut.Find(".grid-view-switch").Click();
-            cut.Find(".card").Click();
+            cut.WaitForElement("tbody td:nth-child(2)");
+            // On the renderer's thread, no render under way can replace a handler between Find and Click.
+            await cut.InvokeAsync(() =>
+            {
+                cut.FindAll("button.btn-primary")[0].Click();
+                cut.FindAll("button.btn-primary")[1].Click();
+                cut.Find("tbody td:nth-child(2)").Click();
+                cut.Find(".dropdown-toggle").Click();
+                cut.Find(".dropdown-item").Click();
+                cut.Find(".grid-view-switch").Click();
+                cut.Find(".card").Click();
+            });
 
             var editor = "/Settings/Workflow/Editor";
             Assert.Equal(new[] { editor, editor, editor + "/7", editor + "/7", editor + "/7" }, Visited());
@@ -82,8 +85,11 @@ namespace Velvobex.Workflow.Tests
             var cut = Render<WorkflowEditor>(p => p.Add(e => e.Id, "7"));
             cut.WaitForAssertion(() => Assert.Equal("Alpha", cut.Find("input").GetAttribute("value")));
 
-            cut.Find("input").Change("Renamed");
-            await cut.Find("button.btn-success").ClickAsync(new MouseEventArgs());
+            await cut.InvokeAsync(() =>
+            {
+                cut.Find("input").Change("Renamed");
+                return cut.Find("button.btn-success").ClickAsync(new MouseEventArgs());
+            });
             Assert.Equal("Renamed", (await Stored()).Single().Name);
         }
 
@@ -116,8 +122,12 @@ namespace Velvobex.Workflow.Tests
             await Save("1", "Alpha");
             await Save("2", "Beta");
             var cut = Render<WorkflowsModal>();
-            cut.WaitForElement(".dropdown-toggle").Click();
-            cut.FindAll(".dropdown-item")[1].Click();
+            cut.WaitForElement(".dropdown-toggle");
+            await cut.InvokeAsync(() =>
+            {
+                cut.Find(".dropdown-toggle").Click();
+                cut.FindAll(".dropdown-item")[1].Click();
+            });
 
             cut.WaitForAssertion(() => Assert.Equal(new[] { "Beta" }, Rows(cut)));
             Assert.Equal("Beta", (await Stored()).Single().Name);

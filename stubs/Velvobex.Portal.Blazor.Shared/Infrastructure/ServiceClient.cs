@@ -1,5 +1,5 @@
-// Stand-in for the portal's service client: sends a request object to "api/{its type name}" as
-// JSON and throws WebServiceException, with the field errors of a validation problem, when it fails.
+// Stand-in for the portal's service client: sends a request to "api/{its type name}"; a failure
+// throws WebServiceException with the field errors of a validation problem.
 using System;
 using System.Collections.Specialized;
 using System.Globalization;

@@ -1,5 +1,4 @@
-// Stand-in for the portal's description of an administration dialog: its title, size, save
-// button, and the roles that may open it.
+// Stand-in for the portal's administration dialog description: title, size, roles that may open it.
 using System;
 using Velvobex.Portal.Blazor.Shared.Components.Modal;
 
