@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Specialized;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
@@ -49,12 +48,12 @@ namespace Velvobex.Workflow.Blazor.Pages.Workflow
 
                     if (!string.IsNullOrWhiteSpace(Id))
                     {
-                        var results = await Client.GetAsync<QuerySingleton<WorkflowModel>>(new GetWorkflowById() {WorkflowId = Id}, (NameValueCollection)null);
+                        var results = await Client.GetAsync<QuerySingleton<WorkflowModel>>(new GetWorkflowById() {WorkflowId = Id}, null);
                         workflowModel = results.Item;
                     }
                     else
                     {
-                        ((IdSource<string>)workflowModel).Id = Guid.NewGuid().ToString();
+                        workflowModel.Id = Guid.NewGuid().ToString();
                         workflowModel.Name = "New Workflow";
                         workflowModel.EventType = "";
                         workflowModel.Definition = "";
@@ -84,7 +83,7 @@ namespace Velvobex.Workflow.Blazor.Pages.Workflow
                         ExecuteOnGateway = workflowModel.ExecuteOnGateway,
                         Definition = workflowModel.Definition
                     };
-                    ((IdSource<string>)request).Id = ((IdSource<string>)workflowModel).Id;
+                    request.Id = workflowModel.Id;
                     await Client.PostAsync<CreateUpdateWorkflow>(request);
                 });
 

@@ -77,7 +77,7 @@ namespace Velvobex.Workflow.Blazor.Modals.Administration.Workflow
                 filterBuilder.OpenElement(57, "input");
                 filterBuilder.AddAttribute(58, "type", "search");
                 filterBuilder.AddAttribute(59, "class", "form-control wmin-xl-200");
-                filterBuilder.AddAttribute(60, "placeholder", (string)T["Global_SearchFilterLabel|Type to filter..."]);
+                filterBuilder.AddAttribute(60, "placeholder", T["Global_SearchFilterLabel|Type to filter..."]);
                 filterBuilder.AddAttribute(61, "value", BindConverter.FormatValue(f["NameContains"].Filter));
                 // The binder writes the "NameContains" filter on every keystroke rather than on
                 // change. The same key is read just above for the displayed value, so both must
@@ -110,7 +110,7 @@ namespace Velvobex.Workflow.Blazor.Modals.Administration.Workflow
                 filterBuilder.AddAttribute(74, "class", "btn btn-primary d-none d-md-inline");
                 filterBuilder.AddAttribute(75, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OnCreate()));
                 filterBuilder.AddMarkupContent(76, "<i class=\"far fa-plus mr-2\"></i> ");
-                filterBuilder.AddContent(77, (string)T["AddWorkflowButton|Add Workflow"]);
+                filterBuilder.AddContent(77, T["AddWorkflowButton|Add Workflow"]);
                 filterBuilder.CloseElement();
                 filterBuilder.AddMarkupContent(78, "\r\n                ");
                 filterBuilder.OpenElement(79, "button");
@@ -147,7 +147,7 @@ namespace Velvobex.Workflow.Blazor.Modals.Administration.Workflow
             {
                 noRowsBuilder.OpenElement(92, "td");
                 noRowsBuilder.AddAttribute(93, "class", "d-inline-block col-12");
-                noRowsBuilder.AddContent(94, (string)T["Global_NoDataFoundMessage|No Data Found"]);
+                noRowsBuilder.AddContent(94, T["Global_NoDataFoundMessage|No Data Found"]);
                 noRowsBuilder.CloseElement();
             };
             builder.AddAttribute(91, "NoRows", noRows);
@@ -210,7 +210,7 @@ namespace Velvobex.Workflow.Blazor.Modals.Administration.Workflow
                     itemsBuilder.AddAttribute(21, "Icon", "edit");
                     itemsBuilder.AddAttribute(22, "OnClick", EventCallback.Factory.Create(this, () => OnEdit(i)));
                     itemsBuilder.AddAttribute(23, "IconColour", "warning");
-                    RenderFragment editText = textBuilder => textBuilder.AddContent(25, (string)T["GridEdit|Edit"]);
+                    RenderFragment editText = textBuilder => textBuilder.AddContent(25, T["GridEdit|Edit"]);
                     itemsBuilder.AddAttribute(24, "ChildContent", editText);
                     itemsBuilder.CloseComponent();
                     itemsBuilder.AddMarkupContent(26, "\r\n                    ");
@@ -219,7 +219,7 @@ namespace Velvobex.Workflow.Blazor.Modals.Administration.Workflow
                     itemsBuilder.AddAttribute(28, "Icon", "trash-alt");
                     itemsBuilder.AddAttribute(29, "OnClick", EventCallback.Factory.Create(this, () => OnDelete(i)));
                     itemsBuilder.AddAttribute(30, "IconColour", "danger");
-                    RenderFragment deleteText = textBuilder => textBuilder.AddContent(32, (string)T["GridDelete|Delete"]);
+                    RenderFragment deleteText = textBuilder => textBuilder.AddContent(32, T["GridDelete|Delete"]);
                     itemsBuilder.AddAttribute(31, "ChildContent", deleteText);
                     itemsBuilder.CloseComponent();
                 };
