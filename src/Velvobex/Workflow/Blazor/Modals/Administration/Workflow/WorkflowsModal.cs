@@ -60,7 +60,7 @@ namespace Velvobex.Workflow.Blazor.Modals.Administration.Workflow
             builder.AddAttribute(8, "DefaultPageSize", 50);
             // Activating a row opens it in the editor, the same as the Edit menu item and the card
             // click.
-            builder.AddAttribute(9, "DefaultAction", EventCallback.Factory.Create<WorkflowModel>(this, i => OnEdit(i)));
+            builder.AddAttribute(9, "DefaultAction", EventCallback.Factory.Create<WorkflowModel>(this, workflow => OnEdit(workflow)));
             builder.AddAttribute(10, "DefaultGridView", true);
             builder.AddAttribute(11, "Columns", (RenderFragment)BuildColumns);
 
@@ -131,13 +131,13 @@ namespace Velvobex.Workflow.Blazor.Modals.Administration.Workflow
             RenderFragment<HeaderContext<WorkflowModel>> cardHeader = context => headerBuilder => { };
             builder.AddAttribute(84, "CardHeader", cardHeader);
 
-            RenderFragment<WorkflowModel> card = i => cardBuilder =>
+            RenderFragment<WorkflowModel> card = workflow => cardBuilder =>
             {
                 cardBuilder.OpenElement(86, "div");
                 cardBuilder.AddAttribute(87, "class", "col-sm-12 col-md-6 col-xl-4");
                 cardBuilder.OpenElement(88, "div");
                 cardBuilder.AddAttribute(89, "class", "card card-body cursor-pointer");
-                cardBuilder.AddAttribute(90, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OnEdit(i)));
+                cardBuilder.AddAttribute(90, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OnEdit(workflow)));
                 cardBuilder.CloseElement();
                 cardBuilder.CloseElement();
             };
@@ -197,7 +197,7 @@ namespace Velvobex.Workflow.Blazor.Modals.Administration.Workflow
 
         // Each row gets its own fragment that captures that row's model, so Edit and Delete act on
         // the row the menu was opened from.
-        RenderFragment BuildMenu(WorkflowModel i)
+        RenderFragment BuildMenu(WorkflowModel workflow)
         {
             return menuBuilder =>
             {
@@ -208,7 +208,7 @@ namespace Velvobex.Workflow.Blazor.Modals.Administration.Workflow
                 {
                     itemsBuilder.OpenComponent<DropdownItem>(20);
                     itemsBuilder.AddAttribute(21, "Icon", "edit");
-                    itemsBuilder.AddAttribute(22, "OnClick", EventCallback.Factory.Create(this, () => OnEdit(i)));
+                    itemsBuilder.AddAttribute(22, "OnClick", EventCallback.Factory.Create(this, () => OnEdit(workflow)));
                     itemsBuilder.AddAttribute(23, "IconColour", "warning");
                     RenderFragment editText = textBuilder => textBuilder.AddContent(25, T["GridEdit|Edit"]);
                     itemsBuilder.AddAttribute(24, "ChildContent", editText);
@@ -217,7 +217,7 @@ namespace Velvobex.Workflow.Blazor.Modals.Administration.Workflow
 
                     itemsBuilder.OpenComponent<DropdownItem>(27);
                     itemsBuilder.AddAttribute(28, "Icon", "trash-alt");
-                    itemsBuilder.AddAttribute(29, "OnClick", EventCallback.Factory.Create(this, () => OnDelete(i)));
+                    itemsBuilder.AddAttribute(29, "OnClick", EventCallback.Factory.Create(this, () => OnDelete(workflow)));
                     itemsBuilder.AddAttribute(30, "IconColour", "danger");
                     RenderFragment deleteText = textBuilder => textBuilder.AddContent(32, T["GridDelete|Delete"]);
                     itemsBuilder.AddAttribute(31, "ChildContent", deleteText);
